@@ -179,7 +179,7 @@ namespace GenericLatticeNoiseAlgorithm
         // Saves the generated picture
         private void Save_button_Click(object sender, RoutedEventArgs e)
         {
-            Bitmap exportPicture = new Bitmap(size, size);
+            Bitmap exportPicture = picture;
             // The plain export saves the displayed bitmap itself, including the current contrast
             // and luminance.
             if (ExportType() == 0) { exportPicture = picture; }
@@ -199,6 +199,8 @@ namespace GenericLatticeNoiseAlgorithm
             {
                 exportPicture.Save(sfd.FileName);
             }
+            // A transparent export is made for this save alone; the displayed picture is kept
+            if (exportPicture != picture) { exportPicture.Dispose(); }
         }
 
         private void SetContrast_button_Click(object sender, RoutedEventArgs e)
