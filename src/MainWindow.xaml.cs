@@ -109,7 +109,7 @@ namespace GenericLatticeNoiseAlgorithm
                 if (rb_G02.IsChecked == true) { offset = -lambda / 2; }
                 if (rb_G03.IsChecked == true) { offset = -lambda / 4; }
 
-                float lambdaF = (float)lambda;
+                float lambdaF = lambda;
                 float scale = lambdaF / size;
                 // The lower the octave the bigger the persistence value
                 float persistence = (float)System.Math.Pow(scale, 1 - Persistence_slider.Value);
