@@ -179,10 +179,9 @@ namespace GenericLatticeNoiseAlgorithm
         // Saves the generated picture
         private void Save_button_Click(object sender, RoutedEventArgs e)
         {
-            Bitmap exportPicture = picture;
             // The plain export saves the displayed bitmap itself, including the current contrast
             // and luminance.
-            if (ExportType() == 0) { exportPicture = picture; }
+            Bitmap exportPicture = picture;
             if (ExportType() == 1 || ExportType() == 2) 
             { 
                 exportPicture = CreatePictureTransparent(ExportType()); 
